@@ -100,10 +100,10 @@ public static class TSFloodFiller {
 	static void FloodLine(int x, int y, int new_v)
 	{
 		int l, x1, x2, dy;
-		// Reads before the bounds test, so an out-of-range start point indexes the grid before the
-		// method can return.
+		if (x < bounds.MinX || x > bounds.MaxX || y < bounds.MinY || y > bounds.MaxY)
+			return;
 		int old_v = get(x, y);
-		if (old_v == new_v || x < bounds.MinX || x > bounds.MaxX || y < bounds.MinY || y > bounds.MaxY)
+		if (old_v == new_v)
 			return;
 		// Seeds both directions from the start row: one pass scans downward from y, the other
 		// scans row y itself from y + 1.
