@@ -13,12 +13,18 @@ public class AudioTests {
 		return audio.audioSource.clip;
 	}
 
+	// changeTime is set before the handler's first frame, where Start reads it.
+	static AudioClip[] PlayTracks (AudioHandler audio, int seconds) {
+		audio.changeTime = 1;
+		AudioClip[] tracks = { Clip ("a", seconds), Clip ("b", seconds) };
+		audio.SetAudioTracks (tracks);
+		return tracks;
+	}
+
 	[Fact]
 	public void PlaylistMovesOnOnlyOnceATrackHasEndedAndWraps () {
 		AudioHandler audio = AudioHandler.Instance;
-		audio.changeTime = 1;
-		AudioClip[] tracks = { Clip ("a", 6), Clip ("b", 6) };
-		audio.SetAudioTracks (tracks);
+		AudioClip[] tracks = PlayTracks (audio, 6);
 		// ChangeTrack runs every second (first 5 s after Start): track 0 ends at 6 s, track 1
 		// plays from 6 to 7 s on until 12 to 13 s.
 		Assert.Same (tracks[0], audio.audioSource.clip);
@@ -31,9 +37,7 @@ public class AudioTests {
 	[Fact]
 	public void OneTimeClipResumesThePlaylistAndAnEffectLeavesTheMusic () {
 		AudioHandler audio = AudioHandler.Instance;
-		audio.changeTime = 1;
-		AudioClip[] tracks = { Clip ("a", 60), Clip ("b", 60) };
-		audio.SetAudioTracks (tracks);
+		AudioClip[] tracks = PlayTracks (audio, 60);
 		Assert.Contains ("shot", UiTests.Printed (() => audio.PlayEffect (Clip ("shot", 1))));
 		Assert.Same (tracks[0], audio.audioSource.clip);
 		Assert.True (audio.audioSource.isPlaying);

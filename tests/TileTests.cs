@@ -46,6 +46,11 @@ public class TileTests {
 		Assert.Equal (TSTileLayer.EmptyTile, tiles[3]);
 	}
 
+	// The full tiles that 60 draws give.
+	static HashSet<int> FullTiles (TSTileLayer layer) {
+		return new HashSet<int> (Enumerable.Range (0, 60).Select (i => layer.GetTileIndex (0, 0, 15)));
+	}
+
 	[Fact]
 	public void LayoutTablesAndFullTileVariants () {
 		TSTileLayer layer4x4 = new TSTileLayer (null, TSTileLayer.Types.TILE_4x4);
@@ -54,13 +59,12 @@ public class TileTests {
 		Assert.Equal (51, layer4x8.GetTileIndex (0, 0, 3));
 		Assert.Equal (TSTileLayer.EmptyTile, layer4x8.GetTileIndex (0, 0, 0));
 
-		HashSet<int> full4x4 = new HashSet<int> (Enumerable.Range (0, 60).Select (i => layer4x4.GetTileIndex (0, 0, 15)));
-		Assert.Equal (new HashSet<int> { 6, 48 }, full4x4);
+		Assert.Equal (new HashSet<int> { 6, 48 }, FullTiles (layer4x4));
 		layer4x8.randomTileChance = 0;
-		HashSet<int> common = new HashSet<int> (Enumerable.Range (0, 60).Select (i => layer4x8.GetTileIndex (0, 0, 15)));
+		HashSet<int> common = FullTiles (layer4x8);
 		Assert.Equal (new HashSet<int> { 3, 48 }, common);
 		layer4x8.randomTileChance = 1;
-		HashSet<int> rare = new HashSet<int> (Enumerable.Range (0, 60).Select (i => layer4x8.GetTileIndex (0, 0, 15)));
+		HashSet<int> rare = FullTiles (layer4x8);
 		Assert.True (rare.Count > 2);
 		Assert.Empty (rare.Intersect (common));
 	}
