@@ -22,11 +22,12 @@ crosshair.crossTex2d = new Texture2D (33, 33);
 Engine.Frame (0.1f);
 crosshair.gameObject.SetActive (false);
 
-// Button: a click switches to the Rift menu.
+// Button: a click switches to the Rift menu, which starts hidden.
 GameObject normMenu = new GameObject ("normal menu");
 normMenu.tag = "normmenu";
 GameObject riftMenu = new GameObject ("rift menu");
 riftMenu.tag = "riftmenu";
+riftMenu.SetActive (false);
 GameObject events = new GameObject ("events");
 events.AddComponent<GuiEvent> ();
 UIButtonActivate button = new GameObject ("button").AddComponent<UIButtonActivate> ();

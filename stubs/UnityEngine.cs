@@ -15,6 +15,12 @@ namespace UnityEngine {
 		public static void DontDestroyOnLoad (Object target) {
 			// No scene is ever unloaded here, so there is nothing to keep.
 		}
+
+		// The scene's objects of type T, game objects and their components, inactive ones too where asked.
+		public static T[] FindObjectsOfType<T> (bool includeInactive) where T : Object {
+			return GameObject.all.Where (gameObject => includeInactive || gameObject.activeSelf)
+				.SelectMany (gameObject => gameObject.components.Cast<Object> ().Prepend (gameObject)).OfType<T> ().ToArray ();
+		}
 	}
 
 	public class Component : Object {

@@ -60,6 +60,7 @@ public class UiTests {
 		normMenu.tag = "normmenu";
 		GameObject riftMenu = new GameObject ("rift menu");
 		riftMenu.tag = "riftmenu";
+		riftMenu.SetActive (false);
 		GameObject events = new GameObject ("events");
 		events.AddComponent<GuiEvent> ();
 		UIButtonActivate button = new GameObject ("button").AddComponent<UIButtonActivate> ();

@@ -14,10 +14,11 @@ public class GuiEvent : MonoBehaviour {
 	
 	public void Switch2Rift()
 	{
-		// Tag lookup finds only active objects, so both menus must be active.
+		// Tag lookup finds only active objects, so the hidden rift menu is looked up among the
+		// inactive ones too.
 		GameObject normMenu = GameObject.FindGameObjectWithTag("normmenu");
 		normMenu.SetActive(false);
-		GameObject riftMenu = GameObject.FindGameObjectWithTag("riftmenu");
+		GameObject riftMenu = System.Array.Find(FindObjectsOfType<GameObject>(true), menu => menu.tag == "riftmenu");
 		riftMenu.SetActive(true);
 
 	}
