@@ -178,8 +178,11 @@ public class TSTileData : ScriptableObject {
 				int w = br.ReadInt32();
 				int h = br.ReadInt32();
 
-				// The grid is resized before reading, so a truncated file leaves the new size with
-				// partly old corner values.
+				// A damaged size or a truncated file is refused before the grid is resized.
+				if (w < 0 || h < 0 || br.BaseStream.Length - br.BaseStream.Position < (w + 1L) * (h + 1L)) {
+					Debug.LogError ("Invalid file format!");
+					return;
+				}
 				Resize (w, h);
 
 				for (int y = 0; y < h + 1; y++) {
