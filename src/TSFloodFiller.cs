@@ -79,17 +79,15 @@ public static class TSFloodFiller {
 	}
 
 	/// <summary>
-	/// The names are shuffled: x receives the row to scan (Row + Direction), y receives LeftX and
-	/// xl receives RightX, matching how FloodLine calls it.
+	/// Takes the last queued segment; row is the row to scan next (Row + Direction).
 	/// </summary>
-	static void pop(out int x, out int y, out int xl, out int dy)
+	static void pop(out int row, out int leftX, out int rightX, out int direction)
 	{
 		nSegments--;
-		y = (int)segments[nSegments].Row;
-		dy = (int)segments[nSegments].Direction;
-		x = y + dy;
-		y = (int)segments[nSegments].LeftX;
-		xl = (int)segments[nSegments].RightX;
+		direction = segments[nSegments].Direction;
+		row = segments[nSegments].Row + direction;
+		leftX = segments[nSegments].LeftX;
+		rightX = segments[nSegments].RightX;
 	}
 
 
